@@ -66,6 +66,8 @@ public class AbilityData : MonoBehaviour
         Weapons.Add(new SpecialWeapon("Catnip", @"", 20, true,2));
 
         Messenger<string>.AddListener("AbilityFireWeapon", this.AbilityFireWeapon);
+        // While an ability waits for its ground tap, the tap InputController reports drops it.
+        Messenger<TouchInformation>.AddListener("TouchTap", t => { if (ControlInput) AbilityTap(t.Position); });
 
         // Survives scene loads, so Start and the listener registration run once.
         DontDestroyOnLoad(this);
@@ -208,7 +210,6 @@ public class AbilityData : MonoBehaviour
 
             Weapons[id].WeaponActive = false;
             Weapons[id].currentdelay = Weapons[id].reloaddelay;
-            Messenger<string>.Broadcast("AbilityFireWeaponAccepted", name);
 
             if (Weapons[id].prefab != string.Empty)
                 Instantiate(Resources.Load(Weapons[id].prefab));
@@ -224,7 +225,6 @@ public class AbilityData : MonoBehaviour
             Weapons[id].WeaponActive = true;
         }
 
-        // Reached by both branches, so instant abilities send Accepted twice.
         Messenger<string>.Broadcast("AbilityFireWeaponAccepted", name);
     }
 

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using DarkTonic.MasterAudio;
-using SGoogleSheetDataController;
 
 /// <summary>
 /// Two-state machine that picks the cat sprite animation, plus a flame effect and sound that follow

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using DarkTonic.MasterAudio;
-using SGoogleSheetDataController;
 
 /// <summary>
 /// The same two-state animation machine as the flame tower, with a shell casing effect on each shot

@@ -109,7 +109,7 @@ public class Direction2D
     /// <summary>
     /// The data array must hold at least eight entries, one per masked direction index.
     /// </summary>
-    public static void SetAnim(ref DirectionData[] data, Direction2D dir, ref tk2dSprite sprite, ref tk2dSpriteAnimator animatedSprite)
+    public static void SetAnim<T>(ref T[] data, Direction2D dir, ref tk2dSprite sprite, ref tk2dSpriteAnimator animatedSprite) where T : DirectionData
     {
         animatedSprite.Play(data[(dir.direction & 7)].anim);
         sprite.FlipX = (data[(dir.direction & 7)].flipx);
