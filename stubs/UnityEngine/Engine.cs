@@ -43,7 +43,11 @@ namespace UnityEngine
         /// <summary>What OnGUI laid out in the last frame, one line a horizontal group.</summary>
         public static List<string> GUILines = new List<string>();
 
-        static Engine() { Reset(); }
+        static Engine()
+        {
+            Reset();
+            AppDomain.CurrentDomain.ProcessExit += delegate { PlayerPrefs.Flush(); };
+        }
 
         /// <summary>Clears the scene and the engine's state between runs; PlayerPrefs stay.</summary>
         public static void Reset()
@@ -51,6 +55,7 @@ namespace UnityEngine
             foreach (GameObject go in new List<GameObject>(scene))
                 if (go.transform.parent == null)
                     DestroyNow(go);
+            PlayerPrefs.Flush();
             scene.Clear();
             doomed.Clear();
             invokes.Clear();
@@ -150,6 +155,7 @@ namespace UnityEngine
                 DestroyNow(o);
             doomed.Clear();
             Array.Copy(MouseButtons, buttonsBefore, 3);
+            PlayerPrefs.Flush();
         }
 
         internal static bool ButtonBefore(int button) { return buttonsBefore[button]; }

@@ -86,13 +86,15 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Kept in a file (PLAYERPREFS_FILE, else PlayerPrefs.txt beside the program), so the next run
-    /// reads what this one set.
+    /// Kept in a file (PLAYERPREFS_FILE, else PlayerPrefs.txt beside the program), written at the end
+    /// of each frame and when the engine resets or the program ends, so the next run reads what this
+    /// one set.
     /// </summary>
     public static class PlayerPrefs
     {
         static Dictionary<string, string> values;
         static string loadedFrom;
+        static bool dirty;
 
         public static string FilePath = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE") ?? Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.txt");
 
@@ -100,6 +102,7 @@ namespace UnityEngine
         {
             if (values == null || loadedFrom != FilePath)
             {
+                Flush();
                 values = new Dictionary<string, string>();
                 loadedFrom = FilePath;
                 if (File.Exists(FilePath))
@@ -116,10 +119,19 @@ namespace UnityEngine
         static void Set(string key, string value)
         {
             Values()[key] = value;
+            dirty = true;
+        }
+
+        /// <summary>The engine writes the file at the end of each frame in which a value changed.</summary>
+        internal static void Flush()
+        {
+            if (!dirty)
+                return;
             List<string> lines = new List<string>();
             foreach (KeyValuePair<string, string> pair in values)
                 lines.Add(pair.Key + "\t" + pair.Value);
-            File.WriteAllLines(FilePath, lines);
+            File.WriteAllLines(loadedFrom, lines);
+            dirty = false;
         }
 
         static string Get(string key)
@@ -138,6 +150,7 @@ namespace UnityEngine
         {
             values = new Dictionary<string, string>();
             loadedFrom = FilePath;
+            dirty = false;
             File.Delete(FilePath);
         }
     }
