@@ -151,9 +151,11 @@ namespace UnityEngine
             Message("OnGUI");
             Resume(true);
 
-            foreach (Object o in new List<Object>(doomed))
-                DestroyNow(o);
+            // What OnDestroy destroys in turn goes at the end of the next frame, not lost.
+            List<Object> dying = new List<Object>(doomed);
             doomed.Clear();
+            foreach (Object o in dying)
+                DestroyNow(o);
             Array.Copy(MouseButtons, buttonsBefore, 3);
             PlayerPrefs.Flush();
         }
