@@ -80,6 +80,20 @@ public abstract class SceneTest : IDisposable
         return game;
     }
 
+    /// <summary>A creep with a sphere collider at x on that layer, activated unless asked not to be.</summary>
+    protected static UnitCreep Creep(float life, int layer, float x, string name = "Creep", bool activate = true)
+    {
+        GameObject go = Make(name);
+        go.layer = layer;
+        go.transform.position = new Vector3(x, 0, 0);
+        go.AddComponent<SphereCollider>();
+        UnitCreep c = go.AddComponent<UnitCreep>();
+        c.life = life;
+        if (activate)
+            Activate(go);
+        return c;
+    }
+
     protected static int Logged(string text)
     {
         return Engine.Logs.FindAll(l => l.Contains(text)).Count;

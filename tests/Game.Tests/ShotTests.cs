@@ -4,18 +4,6 @@ using Xunit;
 
 public class ShotTests : SceneTest
 {
-    static UnitCreep Creep(float life, int layer, float x)
-    {
-        GameObject go = Make("Creep");
-        go.layer = layer;
-        go.transform.position = new Vector3(x, 0, 0);
-        go.AddComponent<SphereCollider>();
-        UnitCreep c = go.AddComponent<UnitCreep>();
-        c.life = life;
-        Activate(go);
-        return c;
-    }
-
     [Theory]
     [InlineData(typeof(BazookaBullet))]
     [InlineData(typeof(GeneralBullet))]

@@ -4,17 +4,6 @@ using Xunit;
 
 public class ZombieTests : SceneTest
 {
-    static UnitCreep Creep(string name, int layer, float x, float life = 10)
-    {
-        GameObject go = Make(name);
-        go.layer = layer;
-        go.transform.position = new Vector3(x, 0, 0);
-        go.AddComponent<SphereCollider>();
-        UnitCreep c = go.AddComponent<UnitCreep>();
-        c.life = life;
-        return c;
-    }
-
     static tk2dSpriteAnimator Animated(GameObject go)
     {
         go.AddComponent<tk2dSprite>();
@@ -27,7 +16,7 @@ public class ZombieTests : SceneTest
     [Fact]
     public void ZombieSpriteFacesItsWalkShowsTheShieldWhileBoostedAndAttacksOnFrameEvents()
     {
-        UnitCreep creep = Creep("Zombie", 0, 0);
+        UnitCreep creep = Creep(10, 0, 0, "Zombie", false);
         tk2dSpriteAnimator body = Animated(creep.gameObject), shadow = Animated(Make("Shadow", creep.gameObject));
         ZombieSpriteControl z = creep.gameObject.AddComponent<ZombieSpriteControl>();
         z.unitCreep = creep;
@@ -65,8 +54,8 @@ public class ZombieTests : SceneTest
     [Fact]
     public void BoostAndHealReachUpToTheirMaxOfOtherZombiesInRangeOnTheirTimers()
     {
-        UnitCreep boss = Creep("Boss", 9, 0, 5), far = Creep("Z", 9, 5, 5), other = Creep("Z", 0, 1, 5);
-        UnitCreep[] near = { Creep("Z", 9, 1, 5), Creep("Z", 9, -1, 5), Creep("Z", 9, 2, 5) };
+        UnitCreep boss = Creep(5, 9, 0, "Boss", false), far = Creep(5, 9, 5, "Z", false), other = Creep(5, 0, 1, "Z", false);
+        UnitCreep[] near = { Creep(5, 9, 1, "Z", false), Creep(5, 9, -1, "Z", false), Creep(5, 9, 2, "Z", false) };
         BoostZombiesInRange boost = boss.gameObject.AddComponent<BoostZombiesInRange>();
         boost.Mask = 1 << 9;
         boost.MaxZombiesToBoost = 2;
