@@ -17,9 +17,9 @@ public class TSV
     {
         char[] cr = new char[1]{'\n'};
         char[] tb = new char[1]{'\t'};
-        // Only '\n' splits lines; the Trim on each cell drops a trailing '\r' from CRLF text.
+        // Only '\n' splits lines; a trailing '\r' from CRLF text is cut off the header and trimmed off each cell.
         string[] lines = text.Split(cr);
-        keys = new List<string>(lines[0].Split(tb));
+        keys = new List<string>(lines[0].TrimEnd('\r').Split(tb));
 
         records = new List<Dictionary<string, string>>();
         for(int i=1; i < lines.Length; i++)

@@ -195,7 +195,7 @@ public class GlobalGameData : MonoBehaviour
         }
     }
 
-    // Slot keys look like "Slot1_Level", "Slot1_Medal_3_0", "Slot1_Tower_2_4", "Slot1_Special_0".
+    // The first slot's keys look like "Slot0_Level", "Slot0_Medal_3_0", "Slot0_Tower_2_4", "Slot0_Special_0".
     private void SaveSlotData(int s)
     {
         SaveSlot slot = Slots[s];

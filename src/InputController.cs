@@ -116,7 +116,10 @@ public class InputController : MonoBehaviour
             if (Input.GetKey(KeyCode.LeftShift))
             {
                 if (TouchDown)
+				{
+					TouchDown = false;
 					TouchRelease(0, pos);
+				}
 						
 				if (PinchLatch == false)
 				{

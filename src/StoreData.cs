@@ -93,6 +93,7 @@ public class StoreData : MonoBehaviour {
                     }
 
                     GlobalGameData.instance.Stat_ShopPurchase++;
+                    GlobalGameData.instance.Save();
                     AchievementController.instance.GainAchievement("com.zombiecat.achieve4", 100);
 
                     exit = true;

@@ -63,13 +63,12 @@ public class SubWave{
 	}
 	
 	public int CalculateTotalUnit(){
-		totalUnitCount=0;
+		totalUnitCount=count;
 		
 		// unit must be set and carry a UnitCreep, or this throws.
 		UnitCreep unitC=unit.GetComponent<UnitCreep>();
 		if(unitC.spawnUponDestroyed!=null){
-			// With count 3, recursive count 2 and spawnNumber 4, this adds 24. Without
-			// spawnUponDestroyed the result is 0.
+			// With count 3, recursive count 2 and spawnNumber 4, this adds 24 to the 3 units themselves.
 			totalUnitCount+=count*SpawnManager.GetUnitCountForSpawnUnitRecursively(unitC.spawnUponDestroyed)*unitC.spawnNumber;
 		}
 		return totalUnitCount;

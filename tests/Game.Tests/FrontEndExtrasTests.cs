@@ -39,7 +39,7 @@ public class FrontEndExtrasTests : SceneTest
     [Fact]
     public void FlappyPlayerWaitsPromptsFliesOnTapsAndCrashesKeepingTheHighScore()
     {
-        PlayerPrefs.SetInt("FZMHighScore", 3);
+        PlayerPrefs.SetInt("FZMHighScore", 1);
         GameObject root = Make("Flappy");
         FlappyPlayer p = Add<FlappyPlayer>(root, "Cat");
         p.gameObject.AddComponent<Rigidbody>();
@@ -52,17 +52,24 @@ public class FrontEndExtrasTests : SceneTest
         p.Anim = Add<tk2dSpriteAnimator>(root, "Anim");
         var frames = new[] { new tk2dSpriteAnimationFrame() };
         p.Anim.Library = new tk2dSpriteAnimation { clips = new[] { new tk2dSpriteAnimationClip { name = "Flying", frames = frames }, new tk2dSpriteAnimationClip { name = "Glide", frames = frames } } };
-        GameObject wall = Make("Wall");
-        wall.AddComponent<BoxCollider>();
-        wall.transform.position = new Vector3(5, 0, 0);
-        Activate(root, wall);
+        FlappyObstacle high = Add<FlappyObstacle>(root, "High"), wall = Add<FlappyObstacle>(root, "Wall");
+        high.transform.position = new Vector3(1, 5, 0);
+        wall.transform.position = new Vector3(9, 0, 0);
+        high.gameObject.AddComponent<BoxCollider>();
+        wall.gameObject.AddComponent<BoxCollider>().size = new Vector3(1, 4, 1);
+        foreach (FlappyObstacle o in new[] { high, wall })
+        {
+            o.Speed = 2;
+            o.RightLimit = 4;
+        }
+        Activate(root);
 
         Engine.Run(24.8f);
         Assert.Equal("", p.HiScoreMesh.text);
         Assert.False(p.Sprite.activeSelf);
         Engine.Run(0.4f);
         Assert.StartsWith("Tap Screen To Play", p.ScoreMesh.text);
-        Assert.Equal("HighScore:3", p.HiScoreMesh.text);
+        Assert.Equal("HighScore:1", p.HiScoreMesh.text);
         Engine.MouseButtons[0] = true;
         Engine.Frame();
         Engine.MouseButtons[0] = false;
@@ -78,12 +85,18 @@ public class FrontEndExtrasTests : SceneTest
         Assert.True(p.rigidbody.velocity.y > 0);
         Assert.True(p.Anim.IsPlaying("Flying"));
 
-        FlappyPlayer.Score = 10;
-        wall.transform.position = p.transform.position;
-        Engine.Run(0.05f);
+        Engine.Run(0.5f);
+        Assert.Equal("Score:1", p.ScoreMesh.text);
+        Engine.Run(3.2f);
+        Assert.Equal("Score:2", p.ScoreMesh.text);
+        Assert.Empty(Object.FindObjectsOfType(typeof(ParticleSystem)));
+        Engine.Run(0.6f);
         Assert.Single(Object.FindObjectsOfType(typeof(ParticleSystem)));
-        Assert.Equal(10, PlayerPrefs.GetInt("FZMHighScore"));
+        Assert.Equal(2, PlayerPrefs.GetInt("FZMHighScore"));
         Assert.Equal(0, FlappyPlayer.Score);
+        Assert.Equal(new Vector3(1, 5, 0), high.transform.position);
+        Assert.Equal(new Vector3(9, 0, 0), wall.transform.position);
+        Assert.Equal(0, Logged("has no receiver"));
         Assert.False(p.Sprite.activeSelf);
     }
 }

@@ -49,10 +49,11 @@ public class InputTests : SceneTest
         Mouse(700, 400, true);
         Mouse(710, 2000, true);
         Mouse(710, 400, false);
+        Mouse(700, 400, true);
         Mouse(700, 400, true, true);
         Mouse(700, 700, true, true);
         Mouse(700, 700, false);
-        Assert.Equal(new[] { "TouchTap0 700,400", "TouchHeld0 710,768", "TouchRelease0 710,400",
+        Assert.Equal(new[] { "TouchTap0 700,400", "TouchHeld0 710,768", "TouchRelease0 710,400", "TouchTap0 700,400", "TouchRelease0 700,400",
             "PinchFirstDistance 0", "PinchFirstAngle 180", "PinchDistance 124.3", "PinchAngle 45",
             "PinchLastDistance 0", "PinchLastAngle 0" }, log);
     }

@@ -81,7 +81,7 @@ public class SheetDataTests : SceneTest
     public void TsvParsingAndLookupFallbacks()
     {
         TSV t = new TSV();
-        t.Load("a\tb\n1\tx\r\n2\ty\r\n2\tz");
+        t.Load("a\tb\r\n1\tx\r\n2\ty\r\n2\tz");
         Assert.Equal(new[] { "a", "b" }, t.keys);
         Assert.Equal("x", t.First("a", "1")["b"]);
         Assert.Equal(2, t.Query("a", "2").Count);

@@ -54,5 +54,10 @@ public class StoreTests : SceneTest
 
         s.RestorePurchases();
         Assert.Equal(1, Logged("query purchases"));
+
+        Engine.Reset();
+        Globals();
+        Assert.Equal(520, GlobalGameData.instance.Skulls);
+        Assert.Equal(2, GlobalGameData.instance.Stat_ShopPurchase);
     }
 }

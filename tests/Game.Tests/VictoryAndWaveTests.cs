@@ -73,7 +73,7 @@ public class VictoryAndWaveTests : SceneTest, IDisposable
     }
 
     [Fact]
-    public void WavesTakeTheLongestSubWaveAndCountWhatDestroyedUnitsSpawn()
+    public void WavesTakeTheLongestSubWaveAndCountTheirUnitsWithWhatDestroyedUnitsSpawn()
     {
         GameObject imp = Engine.Prefab("Imp"), mid = Engine.Prefab("Spawner"), top = Engine.Prefab("Mother");
         imp.AddComponent<UnitCreep>();
@@ -84,8 +84,10 @@ public class VictoryAndWaveTests : SceneTest, IDisposable
         t.spawnNumber = 4;
         Wave w = new Wave { subWaves = new[] { new SubWave { unit = top, count = 5, interval = 2, delay = 3 }, new SubWave { unit = imp, count = 2, delay = 9 } } };
         Assert.Equal(13f, w.CalculateSpawnDuration());
-        Assert.Equal(60, w.InitUnitCountStats());
-        Assert.Equal(60, w.subWaves[0].totalUnitCount);
+        Assert.Equal(67, w.InitUnitCountStats());
+        Assert.Equal(65, w.subWaves[0].totalUnitCount);
+        w.clearedUnitCount = 67;
+        Assert.Equal(0, w.GetRemainingUnit());
 
         SubWave sw = w.subWaves[0];
         sw.overrideValue = new[] { 5, 7 };
