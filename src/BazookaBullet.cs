@@ -48,7 +48,7 @@ public class BazookaBullet : MonoBehaviour
             transform.position = pos;
             // sin(3t) peaks near t = 0.52 and is about 0.14 at t = 1, so the bullet lands slightly
             // raised.
-            sprite.localPosition = new Vector3(0, 0, Mathf.Sin(t * 3f) * height);
+            sprite.localPosition = new Vector3(0, 0, Mathf.Sin(t * Mathf.PI) * height);
             t += tstep * Time.deltaTime;
         }
     }

@@ -7,8 +7,9 @@ public class BoostZombiesInRange :  MonoBehaviour {
 	public int MaxZombiesToBoost = 5;
 
 	void OnEnable() {
-		// Every 2 seconds after enabling. OnEnable runs on each enable, so every enable adds
-		// another repeat.
+		// Every 2 seconds after enabling. OnEnable runs on each enable, so the earlier repeat is
+		// cancelled first.
+		CancelInvoke("SplashBoost");
 		InvokeRepeating ("SplashBoost",BoostTime,BoostTime);
 	}
 

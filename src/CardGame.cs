@@ -151,10 +151,9 @@ public class CardGame : MonoBehaviour
 
     public void ReDeal()
     {
-        if (!DealRunning)
+        // The balance is checked on each press, as the button stays shown once Start has kept it.
+        if (!DealRunning && GlobalGameData.instance.Skulls >= 50)
         {
-            // The 50 skulls are taken without checking the balance here; the only balance check is
-            // the one made in Start.
             GlobalGameData.instance.Skulls -= 50;
 
             StartCoroutine("Deal"); 

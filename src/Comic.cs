@@ -70,9 +70,13 @@ public class Comic : MonoBehaviour
         current = p;
 
         Panels[p].animation.Play();
+        Vector3 front = Panels[p].transform.localPosition;
+        front.z = -70.55643f;
+        Panels[p].transform.localPosition = front;
 
-        // Each switch moves every other panel 5 units further along z, so the chosen panel ends up
-        // in front; the offsets keep adding up until OnEnable runs again.
+        // The chosen panel goes back to the starting depth and each switch moves every other panel
+        // 5 units further along z, so the chosen panel ends up in front; the offsets keep adding up
+        // until OnEnable runs again.
         for(int i=0; i <Panels.Length; i++)
         {
             if (i != p)

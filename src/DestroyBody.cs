@@ -8,7 +8,7 @@ public class DestroyBody : MonoBehaviour
     void Update()
     {
         // Fades out over the last half-second: alpha drops 2 per second, from 1 to 0 in 0.5 s.
-        // Nothing here destroys the object.
+        // The object is destroyed once the timer runs out.
         DestroyTime -= Time.deltaTime;
         if (DestroyTime < 0.5f)
         {
@@ -16,5 +16,7 @@ public class DestroyBody : MonoBehaviour
             c.a -= Time.deltaTime * 2;
             Sprite.color = c;
         }
+        if (DestroyTime < 0)
+            Destroy(gameObject);
     }
 }

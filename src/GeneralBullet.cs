@@ -48,7 +48,7 @@ public class GeneralBullet : MonoBehaviour
             transform.position = pos;
             // The height offset goes on the child sprite's z, so the root stays on the ground
             // path.
-            sprite.localPosition = new Vector3(0, 0, Mathf.Sin(t * 3f) * height);
+            sprite.localPosition = new Vector3(0, 0, Mathf.Sin(t * Mathf.PI) * height);
             t += tstep * Time.deltaTime;
         }
     }

@@ -108,6 +108,7 @@ public class GlobalData : MonoBehaviour
                         Debug.Log("Data " + s);
                 }
             }
+            www.Dispose();
         }
         // Set even after an error, so isDone means the attempt has ended, not that data arrived.
         isDone = true;

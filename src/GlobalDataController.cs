@@ -118,7 +118,7 @@ public class GoogleDataController : MonoBehaviour
     }
 	
     /// <summary>
-    /// Each message appends one sheet; GoogleDataReady is sent when the count reaches the number of
+    /// Each message appends one new sheet; GoogleDataReady is sent when the count reaches the number of
     /// GlobalData components.
     /// </summary>
     void OnGlobalDataLoaded(TSV receivedTable)
@@ -142,6 +142,13 @@ public class GoogleDataController : MonoBehaviour
             }
 
 
+        }
+        // A refreshed sheet replaces its earlier copy and is not counted again.
+        int old = Sheets.FindIndex(s => s.name == ss.name);
+        if (old >= 0)
+        {
+            Sheets[old] = ss;
+            return;
         }
         Sheets.Add(ss);
         NumSheetsLoaded++;
@@ -183,7 +190,7 @@ public class GoogleDataController : MonoBehaviour
                     Debug.Log("Search " + item.Sheet[ r_num, 0] );
                     if( item.Sheet[ r_num, 0] == row)
                     {
-                        return float.Parse(item.Sheet[ r_num, c_num]);
+                        return float.Parse(item.Sheet[ r_num, c_num], System.Globalization.CultureInfo.InvariantCulture);
                     }
                 }
             }
@@ -207,7 +214,7 @@ public class GoogleDataController : MonoBehaviour
                     Debug.Log("Cant Find " + key + " " + level);
                     return def;
                 }
-                return float.Parse(item.Sheet[ level, c_num]);
+                return float.Parse(item.Sheet[ level, c_num], System.Globalization.CultureInfo.InvariantCulture);
             }
         }
 	 Debug.LogWarning("ERROR find failed! GetValue() " + sheet + " key: " + key + " level: " + level);

@@ -9,7 +9,8 @@ public class HealZombiesInRange :  MonoBehaviour {
 	public int MaxZombiesToHeal = 5;
 	void OnEnable() {
 		// The first heal comes after Delay*5, which is 10 s with the default. After that it
-		// repeats every Delay. Every enable adds another repeat.
+		// repeats every Delay. Every enable replaces the earlier repeat.
+		CancelInvoke("SplashHeal");
 		InvokeRepeating ("SplashHeal",Delay*5,Delay);
 	}
 

@@ -177,6 +177,17 @@ public class RapidFlameTower : MonoBehaviour
     }
 
     /// <summary>
+    /// Deactivating or destroying the tower stops UpdateFlame, so the looping sound is faded here.
+    /// </summary>
+    void OnDisable()
+    {
+        if (FlameSoundResult != null)
+            FlameSoundResult.ActingVariation.FadeOutNow(0.5f);
+        FlameSoundResult = null;
+        FlameOn = false;
+    }
+
+    /// <summary>
     /// Deals damage once a second, only while the flame is on, and sets the target burning for 3.
     /// </summary>
     public IEnumerator ApplyFlameDamage()

@@ -44,7 +44,7 @@ public class ToxicBullet : MonoBehaviour
         {
             Vector3 pos = Vector3.Lerp(StartPos, TargetPos, t);
             transform.position = pos;
-            sprite.localPosition = new Vector3(0, 0, Mathf.Sin(t * 3f) * height);
+            sprite.localPosition = new Vector3(0, 0, Mathf.Sin(t * Mathf.PI) * height);
             t += tstep * Time.deltaTime;
         }
     }

@@ -56,8 +56,8 @@ public class Direction2D
         if (Angle >= 360)
             Angle -= 360;
 
-        // Values just under 360 round to 8; SetAnim masks with & 7, so 8 acts as 0.
-        int i = Mathf.RoundToInt(Angle / 45); // This is now 0 -> 7 , perfect for directions
+        // Values above 337.5 give 8; SetAnim masks with & 7, so 8 acts as 0.
+        int i = Mathf.CeilToInt(Angle / 45); // This is now 0 -> 7 , perfect for directions
 
         return new Direction2D(i);
     }

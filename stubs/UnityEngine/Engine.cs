@@ -316,6 +316,11 @@ namespace UnityEngine
             invokes.Add(new Pending { owner = owner, method = method, time = Time.time + time, repeat = repeat });
         }
 
+        internal static void CancelInvoke(MonoBehaviour owner, string method)
+        {
+            invokes.RemoveAll(p => p.owner == owner && p.method == method);
+        }
+
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             Coroutine co = new Coroutine { owner = owner, routine = routine };

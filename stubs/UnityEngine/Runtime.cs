@@ -266,7 +266,7 @@ namespace UnityEngine
     /// A real HTTP GET that never leaves this machine: WWW_HOSTS ("host=127.0.0.1:port,...") sends a
     /// named host's requests to a local address; any other request ends at once with an error.
     /// </summary>
-    public class WWW
+    public class WWW : IDisposable
     {
         static readonly HttpClient client = new HttpClient();
         volatile bool done;
@@ -303,5 +303,6 @@ namespace UnityEngine
         public bool isDone { get { return done; } }
         public string error { get { return err; } }
         public string text { get { return body ?? ""; } }
+        public void Dispose() { body = null; }
     }
 }

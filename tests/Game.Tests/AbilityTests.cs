@@ -87,7 +87,10 @@ public class AbilityTests : SceneTest
         Assert.Equal(100f, PlayerPrefs.GetFloat("com.zombiecat.achieve6"));
 
         GameController.CatNipTime = 0;
+        int accepted = 0;
+        Messenger<string>.AddListener("AbilityFireWeaponAccepted", n => accepted++);
         Fire("Catnip");
+        Assert.Equal(1, accepted);
         Assert.Equal(1, Logged("play CatNip"));
         Assert.Equal(7f, GameController.CatNipTime);
         Fire("Kamikaze");

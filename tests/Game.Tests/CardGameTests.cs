@@ -98,6 +98,12 @@ public class CardGameTests : SceneTest
         Assert.Equal(7, seen.Count);
 
         Engine.Reset();
-        Assert.False(Deal(49).ReDealButton.activeSelf);
+        c = Deal(49);
+        Assert.False(c.ReDealButton.activeSelf);
+        c.ClickCard1();
+        Engine.Run(1.2f);
+        GlobalGameData.instance.Skulls = 49;
+        c.ReDeal();
+        Assert.Equal(49, GlobalGameData.instance.Skulls);
     }
 }

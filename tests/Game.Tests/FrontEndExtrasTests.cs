@@ -33,7 +33,7 @@ public class FrontEndExtrasTests : SceneTest
         c.SelectP3();
         c.SelectP3();
         Assert.True(c.Panels[2].animation.isPlaying);
-        Assert.Equal(new[] { before[0] + 5, before[1] + 5, before[2] }, z());
+        Assert.Equal(new[] { before[0] + 5, before[1] + 5, before[0] }, z());
     }
 
     [Fact]

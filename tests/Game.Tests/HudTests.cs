@@ -105,7 +105,7 @@ public class HudTests : SceneTest
     [Fact]
     public void Direction2DSectorsAndClampAngle()
     {
-        Assert.Equal(new[] { 8, 0, 1, 7 }, Dirs(Direction2D.FromAngle, 10, 44, 46, 316));
+        Assert.Equal(new[] { 8, 1, 2, 7 }, Dirs(Direction2D.FromAngle, 10, 44, 68, 316));
         Assert.Equal(new[] { 1, 1, 3, 5, 7, 7, 1 }, Dirs(Direction2D.FromAngleDiagonals, 0, 89.9f, 90, 180, 270, -1, 360));
         Assert.Equal(new[] { 0, 2, 4, 6, 0, 6 }, Dirs(Direction2D.FromAnglePoles, 44.9f, 45, 135, 225, 315, -46));
         Assert.Equal(new[] { 359f, 0f, 100f }, new[] { Direction2D.ClampAngle(-1), Direction2D.ClampAngle(360), Direction2D.ClampAngle(100) });

@@ -71,6 +71,8 @@ public class SheetDataTests : SceneTest
         Engine.Frame();
         Assert.Equal("/spreadsheet/pub?key=k&single=true&gid=2&output=txt", asked);
         Assert.Equal(new[] { "Row\tName", "1\tCat" }, Engine.GUILines);
+        Assert.True(GoogleDataController.Ready());
+        Assert.Equal("Cat", GoogleDataController.GetValueString("S", "Name", 0, ""));
 
         sheet.Refresh();
         Assert.True(sheet.isDone);
@@ -89,8 +91,19 @@ public class SheetDataTests : SceneTest
         Assert.Null(t.First("a", "3"));
         Assert.Throws<IndexOutOfRangeException>(() => t.Load("a\tb\n1\t2\n"));
 
-        Sheet("Row\tV\n4\t5");
+        Sheet("Row\tV\n4\t5.5");
         Engine.Run(0.2f);
+        System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            Assert.Equal(5.5f, GoogleDataController.GetValue("S", "V", 0, -1));
+            Assert.Equal(5.5f, GoogleDataController.GetValueTable("S", "V", "4", -1));
+        }
+        finally
+        {
+            System.Globalization.CultureInfo.CurrentCulture = culture;
+        }
         Assert.Equal(-1f, GoogleDataController.GetValue("None", "V", 0, -1));
         Assert.Equal(-2f, GoogleDataController.GetValue("S", "W", 0, -2));
         Assert.Equal("d", GoogleDataController.GetValueString("S", "W", 0, "d"));

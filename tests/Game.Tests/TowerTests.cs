@@ -133,6 +133,11 @@ public class TowerTests : SceneTest
         Assert.False(flame.isPlaying);
         Assert.Equal(1, Logged("fade out Flamer"));
         Assert.True(light.intensity < 1);
+        unit.target = Creep(10, 0, 1);
+        Engine.Run(0.2f);
+        UnityEngine.Object.Destroy(go);
+        Engine.Frame();
+        Assert.Equal(2, Logged("fade out Flamer"));
     }
 
     [Fact]

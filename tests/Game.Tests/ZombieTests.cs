@@ -75,6 +75,12 @@ public class ZombieTests : SceneTest
         Engine.Run(0.2f);
         Assert.Equal(2, Array.FindAll(near, c => c.BoostTime > 0).Length);
         Assert.Equal(0f, boss.BoostTime + far.BoostTime + other.BoostTime);
+
+        int boosts = Logged("AOE Boost "), heals = Logged("AOE Heal ");
+        boost.enabled = heal.enabled = false;
+        boost.enabled = heal.enabled = true;
+        Engine.Run(2.05f);
+        Assert.Equal(new[] { boosts + 1, heals + 2 }, new[] { Logged("AOE Boost "), Logged("AOE Heal ") });
     }
 
     [Fact]
