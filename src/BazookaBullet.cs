@@ -46,8 +46,8 @@ public class BazookaBullet : MonoBehaviour
         {
             Vector3 pos = Vector3.Lerp(StartPos, TargetPos, t);
             transform.position = pos;
-            // sin(3t) peaks near t = 0.52 and is about 0.14 at t = 1, so the bullet lands slightly
-            // raised.
+            // sin(pi t) peaks at t = 0.5 and is back to 0 at t = 1, so the bullet lands on the
+            // ground.
             sprite.localPosition = new Vector3(0, 0, Mathf.Sin(t * Mathf.PI) * height);
             t += tstep * Time.deltaTime;
         }
