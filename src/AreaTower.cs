@@ -126,7 +126,7 @@ public class AreaTower : MonoBehaviour
 		Debug.Log("fighter State: " + newState.ToString());
 
 		//Kill the current state
-		if ((int)CurrentState < (int)_States.MAX)
+		if (CurrentState < _States.MAX)
 			States[(int)CurrentState].OnExit();
 		
 		//Change the state

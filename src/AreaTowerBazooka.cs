@@ -102,7 +102,7 @@ public class AreaTowerBazooka : MonoBehaviour
 			return;
 
 		//Kill the current state
-		if ((int)CurrentState < (int)_States.MAX)
+		if (CurrentState < _States.MAX)
 			States[(int)CurrentState].OnExit();
 		
 		//Change the state

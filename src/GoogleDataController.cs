@@ -170,8 +170,7 @@ public class GoogleDataController : MonoBehaviour
     /// </summary>
     public static float Complete()
     {
-        float cur = (float) NumSheetsLoaded / (float) NumSheets;
-        return cur;
+        return (float) NumSheetsLoaded / NumSheets;
     }
 	
     /// <summary>

@@ -4,7 +4,7 @@ public class PlaySpriteOnEnable : MonoBehaviour {
 	void OnEnable ()
 	{
 		// Requires a tk2dSpriteAnimator on the same object, otherwise Play throws.
-		tk2dSpriteAnimator _anim = gameObject.GetComponent<tk2dSpriteAnimator>() as tk2dSpriteAnimator;
+		tk2dSpriteAnimator _anim = gameObject.GetComponent<tk2dSpriteAnimator>();
 		_anim.Play();
 	}
 }

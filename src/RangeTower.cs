@@ -109,7 +109,7 @@ public class RangeTower : MonoBehaviour
 			return;
 
 		//Kill the current state
-		if ((int)CurrentState < (int)_States.MAX)
+		if (CurrentState < _States.MAX)
 			States[(int)CurrentState].OnExit();
 		
 		//Change the state

@@ -106,7 +106,7 @@ public class RangeTowerNuclear : MonoBehaviour
 			return;
 
 		//Kill the current state
-		if ((int)CurrentState < (int)_States.MAX)
+		if (CurrentState < _States.MAX)
 			States[(int)CurrentState].OnExit();
 		
 		//Change the state

@@ -34,8 +34,8 @@ public class SpawnButtonTrack : MonoBehaviour {
 		Vector3 viewportPos;
 		// Screen pixels become 0..1 viewport values, clamped so an off-screen path pins the button
 		// to the edge; e.g. x 1200 on a 1000-wide screen gives 1.
-		viewportPos.x = Mathf.Clamp01((float)screenpos.x / Screen.width);
-		viewportPos.y = Mathf.Clamp01((float)screenpos.y / Screen.height);
+		viewportPos.x = Mathf.Clamp01(screenpos.x / Screen.width);
+		viewportPos.y = Mathf.Clamp01(screenpos.y / Screen.height);
 		viewportPos.z = 0;
 		
 		Vector3 pos = nGUICam.ViewportToWorldPoint(viewportPos);
