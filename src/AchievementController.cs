@@ -84,8 +84,7 @@ public class AchievementController : MonoBehaviour
 		int num = 0;
 		foreach (_Achievement a in AchievementList)
 		{
-			string str = a._identifier;
-			if (s == str)
+			if (s == a._identifier)
 			{
 				return num;
 			}

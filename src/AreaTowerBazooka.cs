@@ -171,7 +171,6 @@ public class AreaTowerBazooka : MonoBehaviour
 		
 		Debug.Log("Lightning Kill " + hitcolliders.Length + " " + gameObject.name);
 		int id = 0;
-		int mostid = 0;
 		
 		float mosthealth = 0;
 		UnitCreep mostunit = null;

@@ -44,8 +44,7 @@ public class BazookaBullet : MonoBehaviour
         }
         else
         {
-            Vector3 pos = Vector3.Lerp(StartPos, TargetPos, t);
-            transform.position = pos;
+            transform.position = Vector3.Lerp(StartPos, TargetPos, t);
             // sin(pi t) peaks at t = 0.5 and is back to 0 at t = 1, so the bullet lands on the
             // ground.
             sprite.localPosition = new Vector3(0, 0, Mathf.Sin(t * Mathf.PI) * height);

@@ -44,8 +44,7 @@ public class GeneralBullet : MonoBehaviour
         }
         else
         {
-            Vector3 pos = Vector3.Lerp(StartPos, TargetPos, t);
-            transform.position = pos;
+            transform.position = Vector3.Lerp(StartPos, TargetPos, t);
             // The height offset goes on the child sprite's z, so the root stays on the ground
             // path.
             sprite.localPosition = new Vector3(0, 0, Mathf.Sin(t * Mathf.PI) * height);

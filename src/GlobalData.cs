@@ -86,7 +86,6 @@ public class GlobalData : MonoBehaviour
         isDone = false ;
         if (this.URL != null)
         {
-            HTTP.Request req = new HTTP.Request("GET", this.URL);
             table.name = Name;
             WWW www = new WWW(this.URL);
             // Poll once per frame until the download finishes.

@@ -4,7 +4,6 @@ public class PlaySpriteOnEnable : MonoBehaviour {
 	void OnEnable ()
 	{
 		// Requires a tk2dSpriteAnimator on the same object, otherwise Play throws.
-		tk2dSpriteAnimator _anim = gameObject.GetComponent<tk2dSpriteAnimator>();
-		_anim.Play();
+		gameObject.GetComponent<tk2dSpriteAnimator>().Play();
 	}
 }

@@ -180,7 +180,6 @@ public class RangeTowerNuclear : MonoBehaviour
 		Debug.Log("Lightning Kill " + hitcolliders.Length + " " + gameObject.name);
 		MasterAudio.PlaySound("Laser", 1f);
 		int id = 0;
-		int mostid = 0;
 		
 		float mosthealth = 0;
 		UnitCreep mostunit = null;

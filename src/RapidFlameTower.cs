@@ -134,8 +134,7 @@ public class RapidFlameTower : MonoBehaviour
             if (tower.built && gameObject.active)
             {
                 yield return new WaitForEndOfFrame();
-                var T = tower.target;
-                if (T != null)
+                if (tower.target != null)
                 {
                     // The FlameOn flag makes start-up run once per target period, so the sounds
                     // and particles do not restart every frame.
@@ -169,8 +168,7 @@ public class RapidFlameTower : MonoBehaviour
                 // SmoothDamp keeps its velocity in yVelocity between calls, so that field must not
                 // be reset mid-fade. With smoothTime 0.3 it takes roughly that long to get near
                 // the target.
-                float newint = Mathf.SmoothDamp(FlameLight.intensity, FlameLightInt, ref yVelocity, smoothTime);
-                FlameLight.intensity = newint;
+                FlameLight.intensity = Mathf.SmoothDamp(FlameLight.intensity, FlameLightInt, ref yVelocity, smoothTime);
             }
             yield return null;
         }

@@ -29,8 +29,7 @@ public class TDTKUIRect : MonoBehaviour {
 	
 	public static bool IsCursorOnUI(Vector3 point){
 		for(int i=0; i<uiRect.Count; i++){
-			Rect rect=new Rect(0, 0, 0, 0);
-			rect=uiRect[i];
+			Rect rect=uiRect[i];
 			// Measures y from the bottom edge instead of the top: Screen.height 600, y 10, height
 			// 50 gives 540.
 			rect.y=Screen.height-rect.y-rect.height;

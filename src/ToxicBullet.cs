@@ -42,8 +42,7 @@ public class ToxicBullet : MonoBehaviour
         }
         else
         {
-            Vector3 pos = Vector3.Lerp(StartPos, TargetPos, t);
-            transform.position = pos;
+            transform.position = Vector3.Lerp(StartPos, TargetPos, t);
             sprite.localPosition = new Vector3(0, 0, Mathf.Sin(t * Mathf.PI) * height);
             t += tstep * Time.deltaTime;
         }
