@@ -81,14 +81,14 @@ public class AchievementController : MonoBehaviour
 	/// </summary>
 	public int  FindAchievement(string s)
 	{
-		int num = 0;
+		int index = 0;
 		foreach (_Achievement a in AchievementList)
 		{
 			if (s == a._identifier)
 			{
-				return num;
+				return index;
 			}
-			num ++;
+			index ++;
 		}
 		return -1;
 	}
@@ -99,21 +99,21 @@ public class AchievementController : MonoBehaviour
 	/// </summary>
 	public void GainAchievement( string id, float percent)
 	{
-		int num = FindAchievement(id);
+		int index = FindAchievement(id);
 
-		if (num != -1)
+		if (index != -1)
 		{
-			if (AchievementList[num]._percentComplete >= percent)
+			if (AchievementList[index]._percentComplete >= percent)
 			{
 				return;
 			}
 			
 			if (percent >= 100)
-				AchievementList[num]._completed = true;
+				AchievementList[index]._completed = true;
             
-			AchievementList[num]._percentComplete = percent;
+			AchievementList[index]._percentComplete = percent;
 			
-			PlayerPrefs.SetFloat(AchievementList[num]._identifier, AchievementList[num]._percentComplete);
+			PlayerPrefs.SetFloat(AchievementList[index]._identifier, AchievementList[index]._percentComplete);
 		}
 	}
 	

@@ -12,32 +12,32 @@ public class AchievementView : MonoBehaviour
 	/// </summary>
 	private void Update()
 	{
-		int num = AchievementController.instance.FindAchievement(Achivement);
-		if (num < 0)
+		int index = AchievementController.instance.FindAchievement(Achivement);
+		if (index < 0)
 			return;
 		
-		if (AchievementController.instance.AchievementList[num]._hidden == true)
+		if (AchievementController.instance.AchievementList[index]._hidden == true)
 		{
 			Name.text = "Hidden";
 			Desc.text = string.Empty;
 		}
 		else
 		{
-			Name.text = AchievementController.instance.AchievementList[num]._NameText;
-			if (AchievementController.instance.AchievementList[num]._completed == true)
+			Name.text = AchievementController.instance.AchievementList[index]._NameText;
+			if (AchievementController.instance.AchievementList[index]._completed == true)
 			{
-				Desc.text = AchievementController.instance.AchievementList[num]._Desc;
+				Desc.text = AchievementController.instance.AchievementList[index]._Desc;
 			}
 			else
 			{		
 				// Shows progress after an NGUI colour tag while the achievement is not completed.
-				Desc.text = AchievementController.instance.AchievementList[num]._Desc + "\n[999999] (" + AchievementController.instance.AchievementList[num]._percentComplete + "%)";
+				Desc.text = AchievementController.instance.AchievementList[index]._Desc + "\n[999999] (" + AchievementController.instance.AchievementList[index]._percentComplete + "%)";
 			}
 
 			// The icon only switches at 100%, so the sprite set in the scene stays until then.
-			if (AchievementController.instance.AchievementList[num]._percentComplete >= 100)
+			if (AchievementController.instance.AchievementList[index]._percentComplete >= 100)
 			{
-                Icon.spriteName = AchievementController.instance.AchievementList[num]._IconName;
+                Icon.spriteName = AchievementController.instance.AchievementList[index]._IconName;
 			}
 		}
 	}

@@ -222,9 +222,9 @@ public class InputController : MonoBehaviour
 	{
 		float ang;
 		
-		Vector3 Down    = new Vector3(-1, 0, 0) ;
+		Vector3 Left    = new Vector3(-1, 0, 0) ;
 		Vector3 Delta   = P2 - P1;
-		ang = Vector3.Angle (Delta,  Down);
+		ang = Vector3.Angle (Delta,  Left);
 
 		if (P1.y <= P2.y) 	
 			ang = 360 - ang;
@@ -247,21 +247,21 @@ public class InputController : MonoBehaviour
 		return a;
 	}
 	
-    private void TouchTap(int num, Vector3 pos)
+    private void TouchTap(int touchNumber, Vector3 pos)
     {
-		TouchInformation TI = new TouchInformation(num, (int)pos.x, (int)pos.y);
+		TouchInformation TI = new TouchInformation(touchNumber, (int)pos.x, (int)pos.y);
 		Messenger<TouchInformation>.Broadcast("TouchTap", TI);
     }
 	        
-	private void TouchRelease(int num, Vector3 pos)
+	private void TouchRelease(int touchNumber, Vector3 pos)
 	{
-        TouchInformation TI = new TouchInformation(num, (int)pos.x, (int)pos.y);
+        TouchInformation TI = new TouchInformation(touchNumber, (int)pos.x, (int)pos.y);
 		Messenger<TouchInformation>.Broadcast("TouchRelease", TI);
 	}
 
-	private void TouchHeld(int num, Vector3 pos)
+	private void TouchHeld(int touchNumber, Vector3 pos)
 	{
-		TouchInformation TI = new TouchInformation(num, (int)pos.x, (int)pos.y);
+		TouchInformation TI = new TouchInformation(touchNumber, (int)pos.x, (int)pos.y);
 		Messenger<TouchInformation>.Broadcast("TouchHeld", TI);
 	}
 }

@@ -64,14 +64,14 @@ public class StoreController : MonoBehaviour
     /// </summary>
     public int FindItem(string s)
     {
-        int num = 0;
+        int index = 0;
         foreach (_StoreItem item in StoreList)
         {
             if (s == item._Identifier || s == "android." + item._Identifier)
             {
-                return num;
+                return index;
             }
-            num++;
+            index++;
         }
         return -1;
     }
@@ -128,10 +128,10 @@ public class StoreController : MonoBehaviour
 
         foreach (string p in products)
         {
-            int num = FindItem(p);
-            if (num != -1)
+            int index = FindItem(p);
+            if (index != -1)
             {
-                StoreList[num].Purchased++;
+                StoreList[index].Purchased++;
             }
         }
     }

@@ -15,8 +15,8 @@ public class TowerUpdateY : MonoBehaviour {
 	void UpdateY ()
 	{
 		Vector3 pos = transform.position;	
-		float num = -(pos.z * 20);
+		float order = -(pos.z * 20);
 		// Lower z draws in front: z -2 gives order 290, z 0 gives 250, z 3 gives 190.
-		sprite.SortingOrder = (int)(num + 250);
+		sprite.SortingOrder = (int)(order + 250);
 	}
 }
